@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraButton : MonoBehaviour
+{
+	public void OnClick()
+	{
+		PlayExeMessage.instance.ChangeCamera();
+	}
+}

@@ -1,0 +1,14 @@
+namespace UI
+{
+    public class LotteryAwardData
+    {
+        public LotteryAwardType awardType;
+        public int count;
+
+        public LotteryAwardData(LotteryAwardType type, int count)
+        {
+            this.awardType = type;
+            this.count = count;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace UI
+{
+    public class LotteryTipButton : MonoBehaviour
+    {
+        private void OnClick()
+        {
+            DialogRootController.instance.ShowDialog(DialogType.LotteryTip);
+        }
+    }
+}
