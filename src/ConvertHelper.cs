@@ -30,6 +30,24 @@ public class ConvertHelper
             }
         }
     }
+    //Init Serverconfig Data
+    public static void SCDic<T>(JToken json, ref Dictionary<int, T> targetDic) where T : ISCDic, new()
+    {
+        if (json != null)
+        {
+            List<JProperty> propertys = (json as JObject).Properties().ToList();
+            foreach (var property in propertys)
+            {
+                int index;
+                if (int.TryParse(property.Name, out index))
+                {
+                    T item = new T();
+                    item.SCDic(property.Value as JObject);
+                    targetDic[index] = item;
+                }
+            }
+        }
+    }
     //For Serverconfig to PatchData
     public static JObject ToPatch<T, K>(Dictionary<int, T> sc, Dictionary<int, K> user) where T : IToPatch<K>
     {

@@ -355,7 +355,7 @@ public class MotorInput : MonoBehaviour
             return;
         }
 
-        fsm.processEvent(isCrash ? MotorFSM.Event.CRASH : MotorFSM.Event.RESET);
+        fsm.processEvent(isCrash ? MotorFSM.Event.CRASH : MotorFSM.Event.MANUAL_RESET);
         needReset = true;
 
         // Blinking is stopped by DisableResetState, which FixedUpdate schedules one second after

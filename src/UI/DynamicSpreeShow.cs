@@ -24,7 +24,7 @@ namespace UI {
 		/// ads, hides itself and asks the grid to relayout.
 		/// </summary>
 		private void Update(){
-			if(_data != null && (!_data.isBuyMore && _data.hasBuy) || (_data != null && _data.costType == CostType.AD)){
+			if(_data != null && (!_data.isBuyMore && _data.hasBuy) || (_data != null && _data.costType == SpreeCostType.AD)){
 				gameObject.SetActive(false);
 				GenerateDynamicSpreeItem.instance.GridRepostion();
 			}

@@ -7,7 +7,7 @@ namespace UI {
 			int type = FunctionSwitchController.instance.DynamicSpreeShowType;
 
 			// Ad-paid bundles always use the first dialog layout, whatever the switch says.
-			if(DynamicSpreeController.instance.currentSpree.costType == CostType.AD){
+			if(DynamicSpreeController.instance.currentSpree.costType == SpreeCostType.AD){
 				type = 0;
 			}
 

@@ -14,7 +14,7 @@ namespace UI {
 		private void OnClick(){
 			// Opens every ad-paid bundle in the list, not only the first one found.
 			foreach(DynamicSpreeData data in DynamicSpreeController.instance.spreeDatas){
-				if(data.costType == CostType.AD){
+				if(data.costType == SpreeCostType.AD){
 					DynamicSpreeController.instance.ShowSpree(data.spreeId, 1);
 				}
 			}

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Common;
 using Newtonsoft.Json;
 using System;
-using UnityEngine.UI;
 
 namespace UI
 {

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's start once the login step is done: loads the local data and opens the main menu.
+/// </summary>
+public class LogoController : MonoBehaviour
+{
+    public void StartGame()
+    {
+        GameData.Load();
+        AccountLoginController.instance.SetAllDisable();
+        MenuRootController.instance.ShowMenu(MenuType.MAIN);
+        MenuUIManager.isLoadUIFinished = true;
+        SoundManager.instance.ResumeMenuBackGroundMusic();
+    }
+}

@@ -1,0 +1,23 @@
+public enum DialogType
+{
+    None,
+    NoConnection,
+    Timeout,
+    BuySuccess,
+    DiamondDeficiency,
+    PropDeficiency,
+    MissileBuy,
+    DiamondPromoComingSoon,
+    LotteryTip,
+    LotteryAwardShowDialog,
+    LotteryGetMotorDialog,
+    ExchangeReward,
+    ExchangeCompetitionReward,
+    NoticeInfo,
+    NoneOfNoticeInfo,
+    EventCenter,
+    NoneOfEventInfo,
+    DynamicSpree,
+    DynamicFreeSpree,
+    SpreeSuccess
+}

@@ -1,0 +1,6 @@
+public enum GuideType
+{
+    CLICK_WEAPON,
+    CLICK_UPDATE_MOTOR,
+    FINISH
+}

@@ -1,0 +1,5 @@
+public enum RaceState
+{
+    Idle,
+    Started
+}

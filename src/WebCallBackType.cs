@@ -1,0 +1,8 @@
+//服务器请求的结果
+public enum WebCallBackType
+{
+    Success,
+    NoConnect,
+    Timeout,
+    Error
+}
