@@ -5,9 +5,14 @@ using UnityEngine;
 /// </summary>
 public class LogoController : MonoBehaviour
 {
+    public MotorIndexPoints motorIndexPoints;
+    public AllMissionsController allMissionsController;
+
     public void StartGame()
     {
         GameData.Load();
+        motorIndexPoints.Init();
+        allMissionsController.Init();
         AccountLoginController.instance.SetAllDisable();
         MenuRootController.instance.ShowMenu(MenuType.MAIN);
         MenuUIManager.isLoadUIFinished = true;

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part: builds the scene, runs the frames at 60 a second and carries out the
+/// commands read from standard input, one a line.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scene.Build();
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                lines.Add(line);
+            }
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        float waitUntil = 0;
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!Application.quitRequested)
+        {
+            string line;
+            if (Time.time >= waitUntil && lines.TryTake(out line))
+            {
+                try
+                {
+                    waitUntil = Run(line.Trim(), waitUntil);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("! " + (e.InnerException ?? e).Message);
+                }
+                if (line.Trim() == "quit")
+                {
+                    break;
+                }
+            }
+            else if (Time.time >= waitUntil && lines.IsCompleted)
+            {
+                break;
+            }
+            Engine.Step();
+            int sleep = (int)(Time.time * 1000 - clock.ElapsedMilliseconds);
+            if (sleep > 0)
+            {
+                Thread.Sleep(sleep);
+            }
+        }
+        PlayerPrefs.Save();
+        return 0;
+    }
+
+    static float Run(string line, float waitUntil)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return waitUntil;
+        }
+        Console.WriteLine("> " + line);
+        GameObject go = words.Length > 1 && words[0] != "find" && words[0] != "wait" && words[0] != "key" ? Scene.FindPath(words[1]) : null;
+        if (go == null && words.Length > 1 && words[0] != "find" && words[0] != "wait" && words[0] != "key")
+        {
+            Console.WriteLine("! no object at " + words[1]);
+            return waitUntil;
+        }
+        switch (words[0])
+        {
+            case "click":
+                NGUIEvents.Click(go);
+                break;
+            case "press":
+                NGUIEvents.Press(go, bool.Parse(words[2]));
+                break;
+            case "type":
+                go.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2));
+                break;
+            case "call":
+                Call(go, words[2], words.Skip(3).ToArray());
+                break;
+            case "set":
+                Set(go, words[2], string.Join(" ", words.Skip(3)));
+                break;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                Input.SetKey(key, true);
+                Input.SetKey(key, false);
+                break;
+            case "wait":
+                return Time.time + float.Parse(words[1], CultureInfo.InvariantCulture);
+            case "show":
+                Show(go.transform, "");
+                break;
+            case "find":
+                foreach (GameObject root in Engine.Roots)
+                {
+                    Find(root.transform, string.Join(" ", words.Skip(1)));
+                }
+                break;
+            case "quit":
+                break;
+            default:
+                Console.WriteLine("! unknown command " + words[0]);
+                break;
+        }
+        return waitUntil;
+    }
+
+    static void Call(GameObject go, string method, string[] args)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+            if (m != null)
+            {
+                m.Invoke(c, m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray());
+                return;
+            }
+        }
+        Console.WriteLine("! no method " + method);
+    }
+
+    static void Set(GameObject go, string field, string value)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            FieldInfo f = c.GetType().GetField(field);
+            PropertyInfo p = c.GetType().GetProperty(field);
+            if (f != null)
+            {
+                f.SetValue(c, Parse(value, f.FieldType));
+                return;
+            }
+            if (p != null && p.CanWrite)
+            {
+                p.SetValue(c, Parse(value, p.PropertyType));
+                return;
+            }
+        }
+        Console.WriteLine("! no field " + field);
+    }
+
+    static object Parse(string value, Type type)
+    {
+        return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+
+    static void Show(Transform t, string indent)
+    {
+        string widgets = "";
+        foreach (Component c in t.gameObject.GetComponents<Component>())
+        {
+            if (c is UILabel) widgets += " text=\"" + ((UILabel)c).text + "\"";
+            if (c is UISprite) widgets += " sprite=" + ((UISprite)c).spriteName;
+            if (c is UIInput) widgets += " value=\"" + ((UIInput)c).value + "\"";
+            if (c is UIToggle) widgets += " value=" + ((UIToggle)c).value;
+            if (c is UISlider) widgets += " value=" + ((UISlider)c).value;
+            if (c is UIButton) widgets += " enabled=" + ((UIButton)c).isEnabled;
+        }
+        Console.WriteLine(indent + t.name + (t.gameObject.activeInHierarchy ? " (active)" : " (inactive)") + widgets);
+        foreach (Transform child in t)
+        {
+            Show(child, indent + "  ");
+        }
+    }
+
+    static void Find(Transform t, string text)
+    {
+        if (t.name.Contains(text))
+        {
+            Console.WriteLine(Scene.PathOf(t));
+        }
+        foreach (Transform child in t)
+        {
+            Find(child, text);
+        }
+    }
+}

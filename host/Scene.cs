@@ -1,0 +1,285 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+/// <summary>
+/// What the game's scene would hold, built in code: the objects the scripts reach through their
+/// instance fields, the menu root with its menus, the dialog root with its dialogs and the account
+/// screen. An inspector field left unwired gets a child object (named after the field) holding
+/// what the field asks for; scene.json holds the inspector values.
+/// </summary>
+public static class Scene
+{
+    // "parent: Type Type" puts each type on an object named after it under parent;
+    // "path = Type" puts the type on the object at path.
+    static readonly string[] Places =
+    {
+        "Game: ClientLogin LogoController WebManager NetComm FunctionSwitchController NoticeController CompetitionController EventController DynamicSpreeController DynamicDiamondController DynamicPropController MuiltyplayerController PlayExeMessage GuideExeMessage MotorCameraController CompetitionSummaryController GarageManager PropSelectedInfo LotteryButton ShowCompetitionListButton GenerateDynamicSpreeItem EventCenterButton",
+        "Account = AccountLoginController",
+        "Account/loginDialog = LoginDialogController",
+        "Account/registDialog = RegistDialogController",
+        "Account/forgetPasswordDialog = ForgetPasswordDialogController",
+        "Account/registSuccessDialog = RegistSuccessDialog",
+        "MenuRoot = MenuRootController",
+        "MenuRoot/MAIN: MotorShowController MotorIndexPoints MainBoard FirstSpreeButton LogoutButton AboutInfo BuyGoldButton BuyDiamondButton",
+        "MenuRoot/GARAGE: StartBoard BuyMotorButton BuyGoldGiveMotorButton HiredTimes MotorLockTag AllUpdateMotorButton",
+        "MenuRoot/LOTTERY: LotteryController LotteryBoardController LotteryShowController LotteryTipButton LotteryStartButton",
+        "MenuRoot/LEVEL: SeasonShowController",
+        "MenuRoot/LEVEL_INFO: CurrentLevelInfo CurrentLevelTaskInfo GuideLevel",
+        "MenuRoot/MISSION: AllMissionsController",
+        "MenuRoot/COMPETITIONDETAILS: ExchangeCompetitionRewardButton",
+        "MenuRoot/MUITYPLAY_RECORD: MuityplayRecordBoardController",
+        "MenuRoot/PLAY: BrakeButton CameraButton ChangeButton AutoAttackToggleButton EffectToggleButton ButtonModeButton RaceInfoShow",
+        "MenuRoot/PAUSE: BackButton BackMainButton",
+        "MenuRoot/END = OverResultInfo",
+        "MenuRoot/END_COMP = EndCompInfo",
+        "DialogRoot = DialogRootController",
+        "DialogRoot/DiamondDeficiency = DiamondDeficiencyDialog",
+        "DialogRoot/PropDeficiency = DynamicPropDialog",
+        "DialogRoot/MissileBuy = MissileBuyDialog",
+        "DialogRoot/LotteryTip = FunctionTipDialog",
+        "DialogRoot/LotteryAwardShowDialog = LotteryAwardShowController",
+        "DialogRoot/LotteryGetMotorDialog = LotteryGetMotorDialog",
+        "DialogRoot/ExchangeReward = EventRewardDialog",
+        "DialogRoot/ExchangeCompetitionReward = ExchangeInputOKButton",
+        "DialogRoot/NoticeInfo = CloseNoticeInfoButton",
+        "DialogRoot/EventCenter = EventCenterDialog",
+        "DialogRoot/DynamicSpree = DynamicSpreeDialog",
+        "DialogRoot/DynamicFreeSpree = DynamicFreeSpreeDialog",
+        "DialogRoot/SpreeSuccess = DynamicSpreeShowTypeCtr",
+    };
+
+    // Resources.Load path = the script its prefab carries.
+    static readonly string[] Prefabs =
+    {
+        "FinishedRewardItem = FinishedRewardItem", "EventTitle = EventTitle", "EventContentItem = EventContentItemShow",
+        "MultiplayRewardItem = MultiplayRewardItem", "LotteryAwardData = LotteryAwardDataController",
+    };
+
+    public static readonly Dictionary<Type, Component> placed = new Dictionary<Type, Component>();
+    static Assembly game = typeof(GameData).Assembly;
+
+    /// <summary>Builds the scene as a scene load would: wired first, then woken.</summary>
+    public static void Build()
+    {
+        Engine.Reset();
+        placed.Clear();
+        foreach (string line in Places)
+        {
+            bool each = line.Contains(':');
+            string[] parts = line.Split(each ? ':' : '=');
+            foreach (string name in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+            {
+                GameObject go = Path(parts[0].Trim() + (each ? "/" + name : ""));
+                placed[Find(name)] = go.AddComponent(Find(name));
+            }
+        }
+        foreach (Component c in placed.Values.ToList())
+        {
+            Wire(c, c.gameObject, 0);
+        }
+        ApplyInspectorValues();
+        foreach (string line in Prefabs)
+        {
+            string[] parts = line.Split(" = ");
+            Resources.Register(parts[0], () => Prefab(parts[0], Find(parts[1])));
+        }
+        foreach (GameObject root in Engine.Roots)
+        {
+            foreach (Transform child in root.transform)
+            {
+                if (Enum.TryParse<MenuType>(child.name, out _) || Enum.TryParse<DialogType>(child.name, out _))
+                {
+                    child.gameObject.SetActive(false);
+                }
+            }
+            root.SetActive(true);
+        }
+    }
+
+    static Type Find(string name)
+    {
+        return game.GetType(name) ?? game.GetType("UI." + name) ?? game.GetType("Client." + name);
+    }
+
+    static GameObject Prefab(string name, Type script)
+    {
+        GameObject go = new GameObject(name);
+        Component c = go.AddComponent(script);
+        Wire(c, go, 0);
+        return go;
+    }
+
+    static GameObject Path(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject go = Engine.Roots.FirstOrDefault(r => r.name == names[0]);
+        if (go == null)
+        {
+            go = new GameObject(names[0]);
+            go.SetActive(false);
+        }
+        foreach (string name in names.Skip(1))
+        {
+            go = Child(go, name);
+        }
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        Transform t = parent.transform.Find(name);
+        if (t != null)
+        {
+            return t.gameObject;
+        }
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>
+    /// Fills the public fields a scene would have filled: references to the placed scripts, a
+    /// child object for every other object or component, empty arrays, lists and strings, and a
+    /// new value for each serializable class.
+    /// </summary>
+    public static void Wire(object owner, GameObject host, int depth)
+    {
+        foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(owner) != null || f.DeclaringType.Assembly != game && !(owner is Component))
+            {
+                continue;
+            }
+            if (f.DeclaringType.Assembly != game)
+            {
+                continue;
+            }
+            if (t == typeof(GameObject))
+            {
+                f.SetValue(owner, Child(host, f.Name));
+            }
+            else if (typeof(Component).IsAssignableFrom(t))
+            {
+                Component c;
+                if (placed.TryGetValue(t, out c) && c != null)
+                {
+                    f.SetValue(owner, c);
+                    continue;
+                }
+                GameObject go = Child(host, f.Name);
+                c = t == typeof(Transform) ? go.transform : go.GetComponent(t) ?? (t.IsAbstract ? null : go.AddComponent(t));
+                f.SetValue(owner, c);
+                if (c != null && t.Assembly == game && depth < 2)
+                {
+                    Wire(c, go, depth + 1);
+                }
+            }
+            else if (t.IsArray)
+            {
+                f.SetValue(owner, Array.CreateInstance(t.GetElementType(), 0));
+            }
+            else if (t == typeof(string))
+            {
+                f.SetValue(owner, "");
+            }
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                f.SetValue(owner, Activator.CreateInstance(t));
+            }
+            else if (t.IsClass && t.IsSerializable && t.Assembly == game && t.GetConstructor(Type.EmptyTypes) != null && depth < 3)
+            {
+                object value = Activator.CreateInstance(t);
+                f.SetValue(owner, value);
+                Wire(value, host, depth + 1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// scene.json: { "object path": { "Script": { "field": value, ... } } }, the values an
+    /// inspector would hold; a missing object or script is added.
+    /// </summary>
+    static void ApplyInspectorValues()
+    {
+        string file = System.IO.Path.Combine(AppContext.BaseDirectory, "scene.json");
+        if (!File.Exists(file))
+        {
+            return;
+        }
+        foreach (JProperty obj in JObject.Parse(File.ReadAllText(file)).Properties())
+        {
+            GameObject go = Path(obj.Name);
+            foreach (JProperty script in ((JObject)obj.Value).Properties())
+            {
+                Type type = Find(script.Name) ?? typeof(UILabel).Assembly.GetType(script.Name);
+                Component c = go.GetComponent(type);
+                if (c == null)
+                {
+                    Wire(c = go.AddComponent(type), go, 0);
+                }
+                Populate(c, (JObject)script.Value);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sets the fields given; an array of scripts is given as a list of objects, each becoming a
+    /// child object (named by its "name") holding that script.
+    /// </summary>
+    static void Populate(Component c, JObject values)
+    {
+        foreach (JProperty p in values.Properties().ToList())
+        {
+            FieldInfo f = c.GetType().GetField(p.Name);
+            Type element = f.FieldType.GetElementType();
+            if (element != null && typeof(Component).IsAssignableFrom(element))
+            {
+                JArray items = (JArray)p.Value;
+                Array array = Array.CreateInstance(element, items.Count);
+                for (int i = 0; i < items.Count; i++)
+                {
+                    GameObject go = Child(c.gameObject, (string)items[i]["name"] ?? p.Name + i);
+                    Component item = go.AddComponent(element);
+                    Wire(item, go, 0);
+                    ((JObject)items[i]).Remove("name");
+                    Populate(item, (JObject)items[i]);
+                    array.SetValue(item, i);
+                }
+                f.SetValue(c, array);
+                p.Remove();
+            }
+            else if (element == typeof(GameObject))
+            {
+                f.SetValue(c, p.Value.Select(name => Path(Scene.PathOf(c.transform) + "/" + name)).ToArray());
+                p.Remove();
+            }
+        }
+        JsonConvert.PopulateObject(values.ToString(), c);
+    }
+
+    /// <summary>The object at a path of names joined with '/', active or not.</summary>
+    public static GameObject FindPath(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject root = Engine.Roots.FirstOrDefault(r => r.name == names[0]);
+        if (root == null || names.Length == 1)
+        {
+            return root;
+        }
+        Transform t = root.transform.Find(string.Join("/", names.Skip(1)));
+        return t == null ? null : t.gameObject;
+    }
+
+    public static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}
