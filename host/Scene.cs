@@ -12,7 +12,7 @@ using UnityEngine;
 /// What the game's scene would hold, built in code: the objects the scripts reach through their
 /// instance fields, the menu root with its menus, the dialog root with its dialogs and the account
 /// screen. An inspector field left unwired gets a child object (named after the field) holding
-/// what the field asks for; scene.json holds the inspector values.
+/// what the field asks for; scene/*.json hold the inspector values.
 /// </summary>
 public static class Scene
 {
@@ -204,28 +204,26 @@ public static class Scene
     }
 
     /// <summary>
-    /// scene.json: { "object path": { "Script": { "field": value, ... } } }, the values an
+    /// scene/*.json: { "object path": { "Script": { "field": value, ... } } }, the values an
     /// inspector would hold; a missing object or script is added.
     /// </summary>
     static void ApplyInspectorValues()
     {
-        string file = System.IO.Path.Combine(AppContext.BaseDirectory, "scene.json");
-        if (!File.Exists(file))
+        foreach (string file in Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "scene"), "*.json"))
         {
-            return;
-        }
-        foreach (JProperty obj in JObject.Parse(File.ReadAllText(file)).Properties())
-        {
-            GameObject go = Path(obj.Name);
-            foreach (JProperty script in ((JObject)obj.Value).Properties())
+            foreach (JProperty obj in JObject.Parse(File.ReadAllText(file)).Properties())
             {
-                Type type = Find(script.Name) ?? typeof(UILabel).Assembly.GetType(script.Name);
-                Component c = go.GetComponent(type);
-                if (c == null)
+                GameObject go = Path(obj.Name);
+                foreach (JProperty script in ((JObject)obj.Value).Properties())
                 {
-                    Wire(c = go.AddComponent(type), go, 0);
+                    Type type = Find(script.Name) ?? typeof(UILabel).Assembly.GetType(script.Name);
+                    Component c = go.GetComponent(type);
+                    if (c == null)
+                    {
+                        Wire(c = go.AddComponent(type), go, 0);
+                    }
+                    Populate(c, (JObject)script.Value);
                 }
-                Populate(c, (JObject)script.Value);
             }
         }
     }
