@@ -70,8 +70,9 @@ public static class Program
             return waitUntil;
         }
         Console.WriteLine("> " + line);
-        GameObject go = words.Length > 1 && words[0] != "find" && words[0] != "wait" && words[0] != "key" ? Scene.FindPath(words[1]) : null;
-        if (go == null && words.Length > 1 && words[0] != "find" && words[0] != "wait" && words[0] != "key")
+        bool noPath = "find wait key mouse pause".Split(' ').Contains(words[0]);
+        GameObject go = words.Length > 1 && !noPath ? Scene.FindPath(words[1]) : null;
+        if (go == null && words.Length > 1 && !noPath)
         {
             Console.WriteLine("! no object at " + words[1]);
             return waitUntil;
@@ -109,6 +110,16 @@ public static class Program
                     Find(root.transform, string.Join(" ", words.Skip(1)));
                 }
                 break;
+            case "get":
+                Console.WriteLine("= " + Get(go, words[2]));
+                break;
+            case "mouse":
+                Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
+                Input.SetMouseButton(0, bool.Parse(words[3]));
+                break;
+            case "pause":
+                Engine.Broadcast("OnApplicationPause", bool.Parse(words[1]));
+                break;
             case "quit":
                 break;
             default:
@@ -125,7 +136,11 @@ public static class Program
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m != null)
             {
-                m.Invoke(c, m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray());
+                object result = m.Invoke(c, m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray());
+                if (m.ReturnType != typeof(void))
+                {
+                    Console.WriteLine("= " + result);
+                }
                 return;
             }
         }
@@ -150,6 +165,20 @@ public static class Program
             }
         }
         Console.WriteLine("! no field " + field);
+    }
+
+    static object Get(GameObject go, string member)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            FieldInfo f = c.GetType().GetField(member);
+            PropertyInfo p = c.GetType().GetProperty(member);
+            if (f != null || p != null)
+            {
+                return f != null ? f.GetValue(c) : p.GetValue(c);
+            }
+        }
+        return "no field " + member;
     }
 
     static object Parse(string value, Type type)

@@ -20,16 +20,17 @@ public static class Scene
     // "path = Type" puts the type on the object at path.
     static readonly string[] Places =
     {
-        "Game: ClientLogin LogoController WebManager NetComm FunctionSwitchController NoticeController CompetitionController EventController DynamicSpreeController DynamicDiamondController DynamicPropController MuiltyplayerController PlayExeMessage GuideExeMessage MotorCameraController CompetitionSummaryController GarageManager PropSelectedInfo LotteryButton ShowCompetitionListButton GenerateDynamicSpreeItem EventCenterButton",
+        "Game: ClientLogin LogoController WebManager NetComm FunctionSwitchController NoticeController CompetitionController EventController DynamicSpreeController DynamicDiamondController DynamicPropController MuiltyplayerController PlayExeMessage GuideExeMessage MotorCameraController CompetitionSummaryController GarageManager PropSelectedInfo LotteryButton ShowCompetitionListButton",
         "Account = AccountLoginController",
         "Account/loginDialog = LoginDialogController",
         "Account/registDialog = RegistDialogController",
         "Account/forgetPasswordDialog = ForgetPasswordDialogController",
         "Account/registSuccessDialog = RegistSuccessDialog",
         "MenuRoot = MenuRootController",
-        "MenuRoot/MAIN: MotorShowController MotorIndexPoints MainBoard FirstSpreeButton LogoutButton AboutInfo BuyGoldButton BuyDiamondButton",
-        "MenuRoot/GARAGE: StartBoard BuyMotorButton BuyGoldGiveMotorButton HiredTimes MotorLockTag AllUpdateMotorButton",
-        "MenuRoot/LOTTERY: LotteryController LotteryBoardController LotteryShowController LotteryTipButton LotteryStartButton",
+        "MenuRoot/MAIN/EventCenterButton = EventCenterButton",
+        "MenuRoot/MAIN: MotorShowController MotorIndexPoints MainBoard FirstSpreeButton LogoutButton AboutInfo BuyGoldButton BuyDiamondButton GenerateDynamicSpreeItem HiredTimes",
+        "MenuRoot/GARAGE: StartBoard BuyMotorButton BuyGoldGiveMotorButton MotorLockTag AllUpdateMotorButton",
+        "MenuRoot/LOTTERY: LotteryController LotteryBoardController LotteryTipButton",
         "MenuRoot/LEVEL: SeasonShowController",
         "MenuRoot/LEVEL_INFO: CurrentLevelInfo CurrentLevelTaskInfo GuideLevel",
         "MenuRoot/MISSION: AllMissionsController",
@@ -46,7 +47,7 @@ public static class Scene
         "DialogRoot/LotteryTip = FunctionTipDialog",
         "DialogRoot/LotteryAwardShowDialog = LotteryAwardShowController",
         "DialogRoot/LotteryGetMotorDialog = LotteryGetMotorDialog",
-        "DialogRoot/ExchangeReward = EventRewardDialog",
+        "DialogRoot/ExchangeReward = ExchangeRewardDialog",
         "DialogRoot/ExchangeCompetitionReward = ExchangeInputOKButton",
         "DialogRoot/NoticeInfo = CloseNoticeInfoButton",
         "DialogRoot/EventCenter = EventCenterDialog",
@@ -60,15 +61,19 @@ public static class Scene
     {
         "FinishedRewardItem = FinishedRewardItem", "EventTitle = EventTitle", "EventContentItem = EventContentItemShow",
         "MultiplayRewardItem = MultiplayRewardItem", "LotteryAwardData = LotteryAwardDataController",
+        "Race = MyRaceManager", "Missile = MissleParent",
     };
 
     public static readonly Dictionary<Type, Component> placed = new Dictionary<Type, Component>();
+    // "Resources/<path>" entries of scene/*.json: the inspector values of a Resources.Load prefab.
+    static readonly Dictionary<string, JObject> prefabValues = new Dictionary<string, JObject>();
     static Assembly game = typeof(GameData).Assembly;
 
     /// <summary>Builds the scene as a scene load would: wired first, then woken.</summary>
     public static void Build()
     {
         Engine.Reset();
+        Application.levelLoader = Race.Load;
         placed.Clear();
         foreach (string line in Places)
         {
@@ -113,6 +118,11 @@ public static class Scene
         GameObject go = new GameObject(name);
         Component c = go.AddComponent(script);
         Wire(c, go, 0);
+        JObject values;
+        if (prefabValues.TryGetValue(name, out values))
+        {
+            Populate(c, (JObject)values[script.Name].DeepClone());
+        }
         return go;
     }
 
@@ -213,6 +223,11 @@ public static class Scene
         {
             foreach (JProperty obj in JObject.Parse(File.ReadAllText(file)).Properties())
             {
+                if (obj.Name.StartsWith("Resources/"))
+                {
+                    prefabValues[obj.Name.Substring(10)] = (JObject)obj.Value;
+                    continue;
+                }
                 GameObject go = Path(obj.Name);
                 foreach (JProperty script in ((JObject)obj.Value).Properties())
                 {
@@ -230,21 +245,28 @@ public static class Scene
 
     /// <summary>
     /// Sets the fields given; an array of scripts is given as a list of objects, each becoming a
-    /// child object (named by its "name") holding that script.
+    /// child object (named by its "name") holding that script; one object or script is given by
+    /// its object's full path; a property (a Transform's localPosition) is set whole.
     /// </summary>
     static void Populate(Component c, JObject values)
     {
         foreach (JProperty p in values.Properties().ToList())
         {
             FieldInfo f = c.GetType().GetField(p.Name);
-            Type element = f.FieldType.GetElementType();
-            if (element != null && typeof(Component).IsAssignableFrom(element))
+            Type element = f == null ? null : f.FieldType.GetElementType();
+            if (f == null)
+            {
+                PropertyInfo property = c.GetType().GetProperty(p.Name);
+                property.SetValue(c, p.Value.ToObject(property.PropertyType));
+                p.Remove();
+            }
+            else if (element != null && typeof(Component).IsAssignableFrom(element))
             {
                 JArray items = (JArray)p.Value;
                 Array array = Array.CreateInstance(element, items.Count);
                 for (int i = 0; i < items.Count; i++)
                 {
-                    GameObject go = Child(c.gameObject, (string)items[i]["name"] ?? p.Name + i);
+                    GameObject go = ((string)items[i]["name"] ?? p.Name + i).Split('/').Aggregate(c.gameObject, Child);
                     Component item = go.AddComponent(element);
                     Wire(item, go, 0);
                     ((JObject)items[i]).Remove("name");
@@ -259,8 +281,29 @@ public static class Scene
                 f.SetValue(c, p.Value.Select(name => Path(Scene.PathOf(c.transform) + "/" + name)).ToArray());
                 p.Remove();
             }
+            else if (element != null && element.GetFields().Any(x => typeof(Component).IsAssignableFrom(x.FieldType)))
+            {
+                // Items of a class holding widgets: each item's widgets sit on a child named by its "name".
+                Array array = Array.CreateInstance(element, p.Value.Count());
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array.SetValue(Activator.CreateInstance(element), i);
+                    Wire(array.GetValue(i), Child(c.gameObject, (string)p.Value[i]["name"] ?? p.Name + i), 1);
+                }
+                f.SetValue(c, array);
+                p.Remove();
+            }
+            else if (p.Value.Type == JTokenType.String && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+            {
+                GameObject go = Path((string)p.Value);
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType));
+                p.Remove();
+            }
         }
-        JsonConvert.PopulateObject(values.ToString(), c);
+        if (values.Count > 0)
+        {
+            JsonConvert.PopulateObject(values.ToString(), c);
+        }
     }
 
     /// <summary>The object at a path of names joined with '/', active or not.</summary>

@@ -58,8 +58,9 @@ public static class Interface
     {
         Send("User", "RegistAccount", new JArray() { account, password, UserAllInfo.allInfo.username }, (code, answer) =>
         {
-            SetUserName(code, 10000, answer);
+            // After the dialog's answer, which may clear the old account's store.
             cb(code);
+            SetUserName(code, 10000, answer);
         });
     }
 
@@ -126,7 +127,8 @@ public static class Interface
             EventController ec = EventController.instance;
             ec.newEvent = result.ToString();
             ec.hasEvent = ec.newEvent.Length > 0;
-            ec.hasNewEvent = ec.eventDatas == null || !ec.newEvent.Equals(ec.tempEvent);
+            // Stays set until the event center has built its titles from the loaded events.
+            ec.hasNewEvent |= ec.eventDatas == null || !ec.newEvent.Equals(ec.tempEvent);
         });
     }
 
@@ -264,6 +266,7 @@ public static class Interface
 
     static void SetProp(int propId, int count)
     {
+        MissionDataCollector.CollectBuyProp(Math.Max(0, count - GameData.propDatas[propId].propCount));
         UserAllInfo.allInfo.propDatas[propId].propCount = GameData.propDatas[propId].propCount = count;
         CommonUtil.SetDataInt("Prop" + propId + "Count", count, true);
     }

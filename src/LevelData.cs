@@ -5,7 +5,8 @@ public enum LevelType
     Knockout,
     Fence,
     CompetitionClassic,
-    CompetitionRace,
+    // CompetitionController names the competition race so; everything else reads CompetitionClassic.
+    CompetitionRace = CompetitionClassic,
     CompetitionFence,
     MultiplayerClassic,
     MultiplayerKnockout

@@ -76,6 +76,12 @@ public static class MissionDataCollector
         AddDaily("SpiralCount", count);
     }
 
+    public static void CollectBuyProp(int count)
+    {
+        CommonUtil.SetDataInt("BuyPropCount", Count.buyPropCount += count, true);
+        AddDaily("BuyPropCount", count);
+    }
+
     public static void CollectKnocked(int count)
     {
         CommonUtil.SetDataInt("KnockedCount", Count.knockedCount += count, true);

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Drives the bike from its MotorInput: speeds up toward the normal or nitro target speed, brakes
-/// with brakeTorque and steers up to maxSteerAngle degrees a second. Speeds are in km/h.
+/// with brakeTorque (also when crashed) and steers up to maxSteerAngle degrees a second; it holds
+/// still while the race is paused. Speeds are in km/h. The engine's physics here only holds the
+/// velocity, so the bike moves itself by it.
 /// </summary>
 public class MotorControl : MonoBehaviour
 {
@@ -25,10 +27,14 @@ public class MotorControl : MonoBehaviour
         {
             input = GetComponent<MotorInput>();
         }
-        float current = speed;
-        float target = (input.Nitro || input.forceNitro ? nitroTargetSpeed : normalTargetSpeed) * input.Vertical;
+        if (GameStaticData.pauseController != null && GameStaticData.pauseController.activatePause)
+        {
+            return;
+        }
+        float current = Vector3.Dot(rigidbody.velocity, transform.forward) * 3.6f;
+        float target = (input.Nitro || input.forceNitro || input.isStartSprint || input.isResetSprint ? nitroTargetSpeed : normalTargetSpeed) * input.Vertical;
         float next;
-        if (input.Brake)
+        if (input.Brake || input.isCrash)
         {
             next = System.Math.Max(0f, current - brakeTorque / 10f * Time.deltaTime);
         }
@@ -42,5 +48,6 @@ public class MotorControl : MonoBehaviour
         }
         transform.Rotate(new Vector3(0f, input.Horizontal * maxSteerAngle * Time.deltaTime, 0f));
         rigidbody.velocity = transform.forward * (next / 3.6f);
+        transform.position += rigidbody.velocity * Time.deltaTime;
     }
 }

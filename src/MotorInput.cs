@@ -355,7 +355,7 @@ public class MotorInput : MonoBehaviour
             return;
         }
 
-        fsm.processEvent(isCrash ? MotorFSM.Event.CRASH : MotorFSM.Event.MANUAL_RESET);
+        fsm.processEvent(isCrash ? MotorFSM.Event.AUTO_RESET : MotorFSM.Event.MANUAL_RESET);
         needReset = true;
 
         // Blinking is stopped by DisableResetState, which FixedUpdate schedules one second after
@@ -395,7 +395,7 @@ public class MotorInput : MonoBehaviour
 
             // Wrong way when the distance fell by more than 0.7 in one 0.2 s sample, e.g. 120.0
             // then 119.2.
-            if (lastDistance - rr.RacerDetail.RacerDistance < -0.7f)
+            if (lastDistance - rr.RacerDetail.RacerDistance > 0.7f)
             {
                 isWrongWay = true;
             }

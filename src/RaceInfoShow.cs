@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The race HUD's tips: collected stunts, coins and hits, eliminations, wrong way and missile
-/// warning. A tip hides itself after tipTime seconds.
+/// warning, all hidden at first. A tip hides itself after tipTime seconds.
 /// </summary>
 public class RaceInfoShow : MonoBehaviour
 {
@@ -10,6 +10,13 @@ public class RaceInfoShow : MonoBehaviour
     public GameObject errorWayTip;
     public GameObject warningTip;
     public float tipTime = 1.5f;
+
+    void Awake()
+    {
+        HideTip();
+        HideErrorWayTip();
+        ShowWarningTip(false);
+    }
 
     public void ShowCollectRoller()
     {

@@ -35,6 +35,7 @@ public class SCHelper
         a5 = (int)Replace(json["getrwdweek"]);
         a6 = (int)Replace(json["getrwdday"]);
         a40 = (int)Replace(json["iconID"]);
+        a41 = (int)Replace(json["exe"]);
 
         username = (string)Replace(json["username"]);
         nickname = (string)Replace(json["nickname"]);

@@ -2,11 +2,55 @@ using UnityEngine;
 
 /// <summary>
 /// The season and level select screen. levels holds every level of every season, each knowing
-/// its seasonIndex and levelIndex.
+/// its seasonIndex and levelIndex. Choosing an unlocked level makes it the selected level, with
+/// its stored rank, record and tasks, and shows its info; starting loads the selected level's
+/// scene (the menu's bike and camera hidden) and starts the race.
 /// </summary>
 public class SeasonShowController : MonoBehaviour
 {
     public LevelData[] levels = new LevelData[0];
+
+    public void SelectLevel(int seasonIndex, int levelIndex)
+    {
+        LevelData level = Find(seasonIndex, levelIndex);
+        if (level != null && Select(level))
+        {
+            MenuRootController.instance.ShowMenu(MenuType.LEVEL_INFO);
+        }
+    }
+
+    public void StartLevel()
+    {
+        GameData.isStartToPlay = true;
+        MenuRootController.instance.ClearMenu();
+        MenuRootController.instance.ShowMenu(MenuType.BACK_LOAD);
+        GarageManager.instance.gameObject.SetActive(false);
+        MotorCameraController.instance.gameObject.SetActive(false);
+        PlayExeMessage.instance.StartCoroutine(LoadLevel());
+    }
+
+    System.Collections.IEnumerator LoadLevel()
+    {
+        yield return Application.LoadLevelAsync(GameData.selectedLevel.levelScene);
+        PlayExeMessage.instance.PrepareFinish();
+    }
+
+    private bool Select(LevelData level)
+    {
+        LevelDatas saved = GameData.seasonDatas[level.seasonIndex].levelDatas[level.levelIndex];
+        if (saved.isLock)
+        {
+            return false;
+        }
+        level.playerRank = saved.playerRank;
+        level.recordTime = saved.recordTime;
+        for (int i = 0; i < level.tasks.Length; i++)
+        {
+            level.tasks[i].isFinished = saved.tasks[i].isFinished;
+        }
+        GameData.selectedLevel = level;
+        return true;
+    }
 
     public bool isSelectedSeasonLock()
     {
@@ -27,7 +71,7 @@ public class SeasonShowController : MonoBehaviour
         LevelData next = NextLevel();
         if (next != null)
         {
-            GameData.selectedLevel = next;
+            Select(next);
         }
     }
 

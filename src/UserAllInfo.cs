@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
@@ -70,8 +69,7 @@ public class UserAllInfo
 
     /// <summary>
     /// Applies the profile the server sends over the local one (a key left out keeps the local
-    /// value), marks the first entry as done and stores the snapshot that later patches are made
-    /// against.
+    /// value).
     /// </summary>
     public void JObjToUser(JObject json)
     {
@@ -102,10 +100,6 @@ public class UserAllInfo
         allStarCount = 0;
         foreach (SeasonDatas season in seasonDatas.Values)
             allStarCount += season.starCount;
-        settingDatas.isFirstIntoGame = false;
-
-        sc.Init(JObject.FromObject(this));
-        CommonUtil.SetDataString("shortcut", JsonConvert.SerializeObject(sc), true);
     }
 
     public static void Read<T>(JObject json, string key, ref T value)

@@ -96,9 +96,6 @@ public class WebManager : MonoBehaviour
         {
             Debug.Log("WebManager send: " + json);
         }
-        // ClientLogin.PostAllInfo sends the changes since the stored "shortcut", the profile as the
-        // server last had it, so the profile sent becomes the shortcut once the server has it.
-        string shortcut = item.A == "PostAllInfo" ? Shortcut() : null;
         WWWForm form = new WWWForm();
         form.AddField("data", json);
         WWW www = new WWW(url, form);
@@ -109,18 +106,7 @@ public class WebManager : MonoBehaviour
                 Debug.Log("WebManager answer " + item.A + ": " + (request.Success ? request.content : request.errMsg));
             }
             Answer(item, request.Success ? WebCallBackType.Success : (request.errMsg == "timeout" ? WebCallBackType.Timeout : WebCallBackType.Error), request.content, request.errMsg);
-            if (request.Success && shortcut != null)
-            {
-                CommonUtil.SetDataString("shortcut", shortcut, true);
-            }
         }));
-    }
-
-    static string Shortcut()
-    {
-        SCHelper sc = new SCHelper();
-        sc.Init(JObject.FromObject(UserAllInfo.allInfo));
-        return JsonConvert.SerializeObject(sc);
     }
 
     void Answer(WebItem item, WebCallBackType type, string content, string error)

@@ -169,6 +169,8 @@ namespace Client {
 					M = "User",
 					Callback = delegate(WebItem callback) {
 						if (callback.Success) {
+							UserAllInfo.sc.Init(upObj);
+							CommonUtil.SetDataString("shortcut", JsonConvert.SerializeObject(UserAllInfo.sc), true);
 							CancelInvokePostAllInfo();
 						} else {
 							// On failure the repeating upload is restarted, so it is tried again
@@ -223,7 +225,10 @@ namespace Client {
 						// The server profile replaces the in-memory one and is then written to
 						// storage, so the next start takes the local path.
 						UserAllInfo.allInfo.JObjToUser(levelObj["result"] as JObject);
+						UserAllInfo.allInfo.settingDatas.isFirstIntoGame = false;
 						SetLocalData();
+						UserAllInfo.sc.Init(JObject.Parse(JsonConvert.SerializeObject(UserAllInfo.allInfo)));
+						CommonUtil.SetDataString("shortcut", JsonConvert.SerializeObject(UserAllInfo.sc), true);
 						GetServerInfo();
 					} else {
 						// If the download fails, the game starts on the local data that Login

@@ -7,12 +7,14 @@ public class LogoController : MonoBehaviour
 {
     public MotorIndexPoints motorIndexPoints;
     public AllMissionsController allMissionsController;
+    public BuyMotorButton buyMotorButton;
 
     public void StartGame()
     {
         GameData.Load();
         motorIndexPoints.Init();
         allMissionsController.Init();
+        buyMotorButton.Init();
         AccountLoginController.instance.SetAllDisable();
         MenuRootController.instance.ShowMenu(MenuType.MAIN);
         MenuUIManager.isLoadUIFinished = true;

@@ -201,6 +201,9 @@ namespace UI
 		}
 		public void BuySpree(){
 			costInfo.Cost(null, isSuccess=>{
+				if(costInfo.type==CostType.Diamond){
+					Interface.DiamondChange(CommonUtil.GetDataInt("DiamondCount",20)-costInfo.value,false,null);
+				}
 				CostSuccess();
 			});
 		}

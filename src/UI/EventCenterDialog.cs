@@ -16,10 +16,12 @@ namespace UI{
 
         public UILabel labTime;
         public UILabel labDesc;
+        public EventRewardDialog rewardDialog;
         private int tempIndex;
 
         void Awake(){
             instance = this;
+            rewardDialog.Init();
         }
 
         void OnEnable(){

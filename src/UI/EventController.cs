@@ -88,6 +88,8 @@ namespace UI
                     tempData.UpdateState(si.Value);
                 }
             }
+            // With the state known, this login counts toward the continuous-login contents.
+            CollectDataByType(EventContentType.ContinuousLogin, 1);
         }
         
         public int GetEventCount()
@@ -230,9 +232,12 @@ namespace UI
                                             temp.Add("t" , (int)lLoginTime);
                                         }
                                     }
-                                    else if (fDay - hasLogin - ec.FinishCount > 0 && !temp.ContainsKey("t"))
+                                    else if (fDay - hasLogin - ec.FinishCount > 0)
                                     {
-                                        temp.Add("t" , (int)lLoginTime);
+                                        // A missed day starts the streak again from this login.
+                                        ec.FinishCount = 1;
+                                        temp[((int)type).ToString()] = 1;
+                                        temp["t"] = (int)lLoginTime;
                                     }
                                 }
                             }
@@ -248,6 +253,8 @@ namespace UI
                             }
                         }
                     }
+                    if (temp.ContainsKey("t"))
+                        ed.firstLoginTime = temp["t"];
                     if (temp.Count > 0 && !d.ContainsKey(ed.eventId))
                     {
                         d.Add(ed.eventId, temp);

@@ -4,7 +4,8 @@ using UI;
 /// <summary>
 /// Starts a draw of drawCount prizes. Each prize is picked from lotteryDatas by probability; its
 /// count from the entry's lotteryLevelData, or for a motor its id from motorLotteryData. A single
-/// draw is free when the lottery screen shows the free offer.
+/// draw is free when the lottery screen shows the free offer. A draw holds one motor at most, as the
+/// awards are summed by type.
 /// </summary>
 public class LotteryStartButton : MonoBehaviour
 {
@@ -37,13 +38,15 @@ public class LotteryStartButton : MonoBehaviour
     {
         LotteryAwardShowController.currentLotteryType = lotteryType;
         LotteryController.instance.lotteryAwardDatas.Clear();
+        bool hasMotor = false;
         for (int i = 0; i < drawCount; i++)
         {
-            LotteryData data = lotteryDatas[Pick(lotteryDatas, d => d.probabilities)];
+            LotteryData data = lotteryDatas[Pick(lotteryDatas, d => hasMotor && d.type == LotteryAwardType.Motor ? 0 : d.probabilities)];
             int count;
             if (data.type == LotteryAwardType.Motor)
             {
                 count = data.motorLotteryData[Pick(data.motorLotteryData, m => m.probabilities)].motorId;
+                hasMotor = true;
             }
             else if (data.lotteryLevelData.Length > 0)
             {
@@ -53,7 +56,6 @@ public class LotteryStartButton : MonoBehaviour
             {
                 count = 1;
             }
-            data.lotteryCount = count;
             LotteryController.instance.lotteryAwardDatas.Add(new LotteryAwardData(data.type, count));
         }
         LotteryController.instance.CalculatAward(cost);

@@ -1,12 +1,17 @@
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The multiplayer screen; holds the reward tables of the two multiplayer modes by rank.
+/// The multiplayer screen; holds the reward tables of the two multiplayer modes by rank, set in
+/// the inspector as JSON (rank slots "0" to "7", each reward kind "0" to "11" with its count).
 /// </summary>
 public class MuiltyplayerController : MonoBehaviour
 {
     public static MuiltyplayerController instance;
+
+    public string classicRewardInfo;
+    public string knockoutRewardInfo;
 
     public MultiRewardInfo classicRewards = new MultiRewardInfo();
     public MultiRewardInfo knockoutRewards = new MultiRewardInfo();
@@ -14,6 +19,10 @@ public class MuiltyplayerController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        if (!string.IsNullOrEmpty(classicRewardInfo))
+            classicRewards.SetRewardInfo(JObject.Parse(classicRewardInfo));
+        if (!string.IsNullOrEmpty(knockoutRewardInfo))
+            knockoutRewards.SetRewardInfo(JObject.Parse(knockoutRewardInfo));
     }
 
     /// <summary>

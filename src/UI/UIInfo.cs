@@ -104,8 +104,6 @@ namespace UI
                 case LevelType.Fence:
                 case LevelType.CompetitionFence:
                     return "障碍赛";
-                case LevelType.CompetitionRace:
-                    return "竞速赛";
                 case LevelType.Guide:
                     return "新手教学";
             }

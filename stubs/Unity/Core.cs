@@ -624,13 +624,25 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        public static void Broadcast(string message, object arg)
+        {
+            foreach (Behaviour b in LiveBehaviours())
+            {
+                Call(b, message, arg);
+            }
+        }
+
         public static void Reset()
         {
-            foreach (GameObject g in objects)
+            foreach (GameObject g in objects.ToArray())
             {
                 g.destroyed = true;
                 foreach (Component c in g.components)
                 {
+                    if (c is Behaviour && ((Behaviour)c).awoken && !c.destroyed)
+                    {
+                        Call((Behaviour)c, "OnDestroy", null);
+                    }
                     c.destroyed = true;
                 }
             }
@@ -745,6 +757,10 @@ namespace UnityEngine
                 {
                     b.live = false;
                     Call(b, "OnDisable", null);
+                }
+                if (b.awoken)
+                {
+                    Call(b, "OnDestroy", null);
                 }
                 b.destroyed = true;
             }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): vectors, rotations, colours, Mathf, Random, layers and physics queries (which hit nothing).
+// Stand-in for the Unity engine (UnityEngine): vectors, rotations, colours, Mathf, Random, layers and physics queries (casts hit nothing; an overlap finds the colliders in range).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -418,7 +418,15 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
-            return new Collider[0];
+            List<Collider> found = new List<Collider>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if ((layerMask & 1 << c.gameObject.layer) != 0 && Vector3.Distance(c.transform.position, position) <= radius)
+                {
+                    found.Add(c);
+                }
+            }
+            return found.ToArray();
         }
     }
 }

@@ -117,8 +117,14 @@ namespace UnityEngine
             quitRequested = true;
         }
 
+        public static Action<string> levelLoader;
+
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
+            if (levelLoader != null)
+            {
+                levelLoader(levelName);
+            }
             return new AsyncOperation();
         }
     }
