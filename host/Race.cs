@@ -6,7 +6,7 @@ using UnityEngine;
 /// A level scene as it holds a race, built when the game loads a level and dropped when it loads
 /// another: the race manager (the "Race" prefab) with its distance points, a straight course of
 /// pointsPerLap points a lap, spacing apart; the player's bike and one AI bike for each of the
-/// level's aiInfos, side by side on the grid behind the first point.
+/// level's aiInfos, side by side on the grid past the first point.
 /// </summary>
 public static class Race
 {
@@ -60,7 +60,7 @@ public static class Race
         roots.Add(bike);
         bike.SetActive(false);
         bike.layer = LayerMask.NameToLayer("Motor");
-        bike.transform.position = new Vector3(slot % 2 * 4f - 2f, 0f, -3f * slot - 1f);
+        bike.transform.position = new Vector3(slot % 2 * 4f - 2f, 0f, 2.5f * (9 - slot));
         bike.AddComponent<Rigidbody>();
         bike.AddComponent<Collider>();
         bike.AddComponent<Renderer>();

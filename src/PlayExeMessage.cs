@@ -197,8 +197,8 @@ public class PlayExeMessage : MonoBehaviour
         // The rank is computed from OverTime here, so OverTime must already be final when this is
         // called.
         GameData.selectedLevel.OverRank = GameData.selectedLevel.GetRank(GameData.selectedLevel.OverTime);
-        // Only Guide and CompetitionFence stop the music here; the other modes leave it running
-        // under the END menu. Level types not listed get a rank but no menu.
+        // Only Guide and the competitions stop the music here; the other modes leave it running
+        // under their end menu. Level types not listed get a rank but no menu.
         switch (GameData.selectedLevel.levelType)
         {
             case LevelType.Guide:
@@ -209,11 +209,13 @@ public class PlayExeMessage : MonoBehaviour
             case LevelType.Classic:
             case LevelType.Knockout:
             case LevelType.Fence:
-            case LevelType.CompetitionClassic:
-            case LevelType.MultiplayerClassic:
-            case LevelType.MultiplayerKnockout:
                 MenuRootController.instance.ShowMenu(MenuType.END);
                 break;
+            case LevelType.MultiplayerClassic:
+            case LevelType.MultiplayerKnockout:
+                MenuRootController.instance.ShowMenu(MenuType.MUITYPLAY_RECORD);
+                break;
+            case LevelType.CompetitionClassic:
             case LevelType.CompetitionFence:
                 SoundManager.instance.StopGameBackGroundMusic();
                 MenuRootController.instance.ShowMenu(MenuType.END_COMP);

@@ -80,7 +80,7 @@ long Now()
 JsonObject Profile(string user)
 {
     if (!profiles.TryGetValue(user, out JsonObject profile))
-        profiles[user] = profile = new JsonObject { ["username"] = user };
+        profiles[user] = profile = new JsonObject { ["username"] = user, ["gold"] = 500, ["diamond"] = 20 }; // the game's own new-player defaults
     return profile;
 }
 

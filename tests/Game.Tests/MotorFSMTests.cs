@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Xunit;
 
@@ -34,5 +35,42 @@ public class MotorFSMTests
         Assert.Equal(MotorFSM.State.Stand, fsm.currentState());
         Assert.Equal(MotorFSM.State.Crash, fsm.lastState());
         Assert.Equal(new[] { "-Stand:Stand", "+Drive:Stand", "-Drive", "+High", "-High", "+Left", "-Left", "+Crash:TurnLeft", "-Crash", "+Stand" }, log);
+    }
+}
+
+public class MotorFSMRuleTests
+{
+    // Each state's accepted events and where they lead; every other event leaves the state as it is.
+    static readonly string[] Accepted =
+    {
+        "Attack: HURT=Hurt CRASH=Crash MANUAL_RESET=Stand END_ATTACK=Drive",
+        "Crash: WEEDOUT=Weedout AUTO_RESET=Stand",
+        "Drive: TURNLEFT=TurnLeft TURNRIGHT=TurnRight ARRIVE_HIGH_SPEED=Drive_HighSpeed HURT=Hurt ATTACK=Attack START_FLY=Fly CRASH=Crash MANUAL_RESET=Stand STOP=Stand",
+        "Drive_HighSpeed: TURNLEFT=TurnLeft TURNRIGHT=TurnRight START_FLY=Fly HURT=Hurt CRASH=Crash MANUAL_RESET=Stand ATTACK=Attack SPEED_DOWN=Drive",
+        "Fly: END_FLY=Drive MANUAL_RESET=Stand",
+        "Hurt: END_HURT=Drive CRASH=Crash MANUAL_RESET=Stand",
+        "Stand: START_DRIVE=Drive",
+        "Weedout:",
+        "TurnLeft: HURT=Hurt ATTACK=Attack CRASH=Crash MANUAL_RESET=Stand SPEED_DOWN=Drive STOP=Stand ARRIVE_HIGH_SPEED=Drive_HighSpeed TURNRIGHT=TurnRight",
+        "TurnRight: HURT=Hurt ATTACK=Attack CRASH=Crash MANUAL_RESET=Stand SPEED_DOWN=Drive STOP=Stand ARRIVE_HIGH_SPEED=Drive_HighSpeed TURNLEFT=TurnLeft",
+    };
+
+    [Fact]
+    public void EachStateTakesOnlyItsEvents()
+    {
+        foreach (string line in Accepted)
+        {
+            string[] parts = line.Split(':');
+            var state = System.Enum.Parse<MotorFSM.State>(parts[0]);
+            var moves = parts[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries).ToDictionary(m => m.Split('=')[0], m => m.Split('=')[1]);
+            foreach (MotorFSM.Event e in System.Enum.GetValues(typeof(MotorFSM.Event)))
+            {
+                var fsm = new MotorFSM();
+                fsm.SetCurrentState(state);
+                fsm.processEvent(e);
+                string expected = moves.TryGetValue(e.ToString(), out string to) ? to : parts[0];
+                Assert.True(expected == fsm.currentState().ToString(), state + " + " + e + " gave " + fsm.currentState());
+            }
+        }
     }
 }
