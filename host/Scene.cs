@@ -20,7 +20,7 @@ public static class Scene
     // "path = Type" puts the type on the object at path.
     static readonly string[] Places =
     {
-        "Game: ClientLogin LogoController WebManager NetComm FunctionSwitchController NoticeController CompetitionController EventController DynamicSpreeController DynamicDiamondController DynamicPropController MuiltyplayerController PlayExeMessage GuideExeMessage MotorCameraController CompetitionSummaryController GarageManager PropSelectedInfo LotteryButton ShowCompetitionListButton",
+        "Game: ClientLogin LogoController WebManager NetComm FunctionSwitchController NoticeController CompetitionController EventController DynamicSpreeController DynamicDiamondController DynamicPropController MuiltyplayerController PlayExeMessage GuideExeMessage MotorCameraController CompetitionSummaryController GarageManager PropSelectedInfo LotteryButton ShowCompetitionListButton GuideLevel",
         "Account = AccountLoginController",
         "Account/loginDialog = LoginDialogController",
         "Account/registDialog = RegistDialogController",
@@ -32,7 +32,7 @@ public static class Scene
         "MenuRoot/GARAGE: StartBoard BuyMotorButton BuyGoldGiveMotorButton MotorLockTag AllUpdateMotorButton",
         "MenuRoot/LOTTERY: LotteryController LotteryBoardController LotteryTipButton",
         "MenuRoot/LEVEL: SeasonShowController",
-        "MenuRoot/LEVEL_INFO: CurrentLevelInfo CurrentLevelTaskInfo GuideLevel",
+        "MenuRoot/LEVEL_INFO: CurrentLevelInfo CurrentLevelTaskInfo",
         "MenuRoot/MISSION: AllMissionsController",
         "MenuRoot/COMPETITIONDETAILS: ExchangeCompetitionRewardButton",
         "MenuRoot/MUITYPLAY_RECORD: MuityplayRecordBoardController",
