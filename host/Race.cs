@@ -46,7 +46,7 @@ public static class Race
         player.cameras = new[] { Child(player.gameObject, "BehindCamera"), Child(player.gameObject, "FrontCamera") };
         player.cameras[0].AddComponent<Camera>();
         player.cameras[1].AddComponent<Camera>().gameObject.SetActive(false);
-        for (int i = 1; i <= level.aiInfos.Length; i++)
+        for (int i = 1; i <= level.aiInfos.Length && level.aiInfos[i - 1] != null; i++)
         {
             MotorInputAi ai = Bike<MotorInputAi>("AI" + i, i);
             Scene.Wire(ai.gameObject.AddComponent<MinimapTag>(), ai.gameObject, 0);

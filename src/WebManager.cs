@@ -90,7 +90,7 @@ public class WebManager : MonoBehaviour
         }
         // The player is named beside A, P and M, so the server knows whose profile it is.
         JObject body = JObject.FromObject(item);
-        body["U"] = UserAllInfo.allInfo.username ?? string.Empty;
+        body["U"] = UserAllInfo.allInfo.username ?? CommonUtil.GetDataString("UserName", string.Empty);
         string json = body.ToString(Formatting.None);
         if (isShowLog)
         {
