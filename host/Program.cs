@@ -133,7 +133,9 @@ public static class Program
     {
         foreach (Component c in go.GetComponents<Component>())
         {
-            MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+            // A public method, or a context-menu item (as the editor runs it) by its name.
+            MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x =>
+                (x.IsPublic && x.Name == method || x.GetCustomAttribute<ContextMenu>()?.menuItem == method) && x.GetParameters().Length == args.Length);
             if (m != null)
             {
                 object result = m.Invoke(c, m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray());

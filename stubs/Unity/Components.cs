@@ -99,8 +99,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed partial class ContextMenu : Attribute
     {
+        public readonly string menuItem;
+
         public ContextMenu(string itemName)
         {
+            menuItem = itemName;
         }
     }
 
