@@ -164,11 +164,7 @@ public static class Scene
         foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             Type t = f.FieldType;
-            if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(owner) != null || f.DeclaringType.Assembly != game && !(owner is Component))
-            {
-                continue;
-            }
-            if (f.DeclaringType.Assembly != game)
+            if (f.IsInitOnly || f.IsNotSerialized || f.DeclaringType.Assembly != game || f.GetValue(owner) != null)
             {
                 continue;
             }

@@ -64,7 +64,6 @@ public static class GameData
         user.diamond = diamondCount = CommonUtil.GetDataInt("DiamondCount", 20);
         CommonUtil.SetDataInt("DiamondCount", diamondCount, false);
 
-        allStarCount = user.allStarCount;
         motorShowIndex = user.motorShowIndex;
         clickModeButtonTimes = CommonUtil.GetDataInt("clickModeButtonTimes", 0);
         isAutoAttack = CommonUtil.GetDataBool("isAutoAttack", true);
@@ -85,10 +84,20 @@ public static class GameData
             motorUnits = Mirror(m.motorUnits, u => new MotorUnit { unitGrade = u.unitGrade })
         });
         missionDatas = Mirror(user.missionDatas, m => new MissionSaveData { missionLevel = m.missionLevel, exeCount = m.exeCount, state = m.state });
-        seasonDatas = Mirror(user.seasonDatas, s => JObject.FromObject(s).ToObject<SeasonDatas>());
+        LoadSeasons();
 
         LoadDailyMissions();
         UnityEngine.PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// The seasons and the star total, copied from the profile (after a load, or after a level's
+    /// result is read back from the store).
+    /// </summary>
+    public static void LoadSeasons()
+    {
+        allStarCount = UserAllInfo.allInfo.allStarCount;
+        seasonDatas = Mirror(UserAllInfo.allInfo.seasonDatas, s => JObject.FromObject(s).ToObject<SeasonDatas>());
     }
 
     /// <summary>

@@ -418,11 +418,7 @@ public static class Interface
         }
         UseMotorAndWeapon(motorIndex, weaponIndex);
         Client.ClientLogin.LoadLocalLevelData();
-        for (int i = 0; i < GameData.seasonDatas.Length; i++)
-        {
-            GameData.seasonDatas[i] = JObject.FromObject(UserAllInfo.allInfo.seasonDatas[i]).ToObject<SeasonDatas>();
-        }
-        GameData.allStarCount = UserAllInfo.allInfo.allStarCount;
+        GameData.LoadSeasons();
         Done(cb);
     }
 
