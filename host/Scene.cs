@@ -44,7 +44,7 @@ public static class Scene
         "DialogRoot/DiamondDeficiency = DiamondDeficiencyDialog",
         "DialogRoot/PropDeficiency = DynamicPropDialog",
         "DialogRoot/MissileBuy = MissileBuyDialog",
-        "DialogRoot/LotteryTip = FunctionTipDialog",
+        "DialogRoot/FunctionTip = FunctionTipDialog",
         "DialogRoot/LotteryAwardShowDialog = LotteryAwardShowController",
         "DialogRoot/LotteryGetMotorDialog = LotteryGetMotorDialog",
         "DialogRoot/ExchangeReward = ExchangeRewardDialog",

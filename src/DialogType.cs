@@ -19,5 +19,6 @@ public enum DialogType
     NoneOfEventInfo,
     DynamicSpree,
     DynamicFreeSpree,
-    SpreeSuccess
+    SpreeSuccess,
+    FunctionTip
 }

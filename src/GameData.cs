@@ -142,7 +142,7 @@ public static class GameData
         return result;
     }
 
-    static MuityplayerInfo[] NewMuityplayerInfos()
+    public static MuityplayerInfo[] NewMuityplayerInfos()
     {
         // The player is racer 0 and the AI riders 1 to 9.
         MuityplayerInfo[] infos = new MuityplayerInfo[10];

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
+using UI;
 using UnityEngine;
 
 /// <summary>
 /// The multiplayer screen; holds the reward tables of the two multiplayer modes by rank, set in
-/// the inspector as JSON (rank slots "0" to "7", each reward kind "0" to "11" with its count).
+/// the inspector as JSON (rank slots "0" to "7", each reward kind "0" to "11" with its count), and
+/// the level each mode races on.
 /// </summary>
 public class MuiltyplayerController : MonoBehaviour
 {
@@ -15,6 +17,8 @@ public class MuiltyplayerController : MonoBehaviour
 
     public MultiRewardInfo classicRewards = new MultiRewardInfo();
     public MultiRewardInfo knockoutRewards = new MultiRewardInfo();
+    public LevelData classicLevel;
+    public LevelData knockoutLevel;
 
     void Awake()
     {
@@ -23,6 +27,23 @@ public class MuiltyplayerController : MonoBehaviour
             classicRewards.SetRewardInfo(JObject.Parse(classicRewardInfo));
         if (!string.IsNullOrEmpty(knockoutRewardInfo))
             knockoutRewards.SetRewardInfo(JObject.Parse(knockoutRewardInfo));
+    }
+
+    /// <summary>
+    /// Starts a race of the mode (MultiplayerClassic or MultiplayerKnockout) once enough stars open
+    /// multiplayer; else the function tip tells how many stars are still needed.
+    /// </summary>
+    public void StartMatch(LevelType mode)
+    {
+        if (!FunctionSwitchController.instance.IsMultiplayerModeOpened)
+        {
+            FunctionSwitchController.instance.IsSelectedCompetitionMode = false;
+            DialogRootController.instance.ShowDialog(DialogType.FunctionTip);
+            return;
+        }
+        GameData.selectedLevel = mode == LevelType.MultiplayerKnockout ? knockoutLevel : classicLevel;
+        GameData.MuityplayerInfos = GameData.NewMuityplayerInfos();
+        PlayExeMessage.instance.seasonController.StartLevel();
     }
 
     /// <summary>

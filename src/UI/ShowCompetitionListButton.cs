@@ -1,8 +1,9 @@
+using UI;
 using UnityEngine;
 
 /// <summary>
-/// Opens the competition list; isEnter records that the competition screens were entered
-/// through the list.
+/// Opens the competition list once enough stars open competitions, else the function tip tells how
+/// many are still needed; isEnter records that the competition screens were entered through the list.
 /// </summary>
 public class ShowCompetitionListButton : MonoBehaviour
 {
@@ -18,6 +19,12 @@ public class ShowCompetitionListButton : MonoBehaviour
 
     void OnClick()
     {
+        if (!FunctionSwitchController.instance.IsCompetitionModeOpened)
+        {
+            FunctionSwitchController.instance.IsSelectedCompetitionMode = true;
+            DialogRootController.instance.ShowDialog(DialogType.FunctionTip);
+            return;
+        }
         isEnter = true;
         MenuRootController.instance.ShowMenu(MenuType.COMPETITIONLIST);
     }

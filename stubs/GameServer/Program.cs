@@ -1,8 +1,8 @@
 // Stand-in for the game's server: answers what WebManager sends for a WebItem (M module, A action,
 // P parameters; U the player's user name) on http://127.0.0.1:PORT/ with the JSON the game parses
-// ({"Code":..., "result":...}). Accounts, profiles, lottery times, event progress, competition
-// results and used exchange codes live in memory; notices, competitions, events, sprees, exchange
-// codes and switch values come from data.json beside the program.
+// ({"Code":..., "result":...}). Accounts, profiles (with the totals the reward calls carry), lottery
+// times, event progress, competition results and used exchange codes live in memory; notices,
+// competitions, events, sprees, exchange codes and switch values come from data.json beside the program.
 // Start: dotnet run --project stubs/GameServer -- --port 5005
 using System.Globalization;
 using System.Net;
@@ -108,6 +108,26 @@ void Apply(JsonObject target, JsonObject patch)
         {
             target[name] = item.Value?.DeepClone();
         }
+    }
+}
+
+// A reward call's totals (g gold, d diamonds, e experience, m a bike unlocked, wN weapons, pN props)
+// kept in the profile as PostAllInfo's patch would keep them.
+void KeepTotals(string user, JsonObject totals)
+{
+    foreach (var item in totals)
+    {
+        string key = item.Key, index = key.Substring(1);
+        bool indexed = key.Length == 2 && char.IsDigit(key[1]);
+        JsonObject patch = key == "g" ? new JsonObject { ["a0"] = item.Value.DeepClone() }
+            : key == "d" ? new JsonObject { ["a1"] = item.Value.DeepClone() }
+            : key == "e" ? new JsonObject { ["a41"] = item.Value.DeepClone() }
+            : key == "m" ? new JsonObject { ["a13"] = new JsonObject { [item.Value.ToString()] = new JsonObject { ["a14"] = false, ["a15"] = false } } }
+            : indexed && key[0] == 'w' ? new JsonObject { ["a10"] = new JsonObject { [index] = new JsonObject { ["a11"] = item.Value.DeepClone() } } }
+            : indexed && key[0] == 'p' ? new JsonObject { ["a7"] = new JsonObject { [index] = new JsonObject { ["a8"] = item.Value.DeepClone() } } }
+            : null;
+        if (patch != null)
+            Apply(Profile(user), patch);
     }
 }
 
@@ -230,6 +250,7 @@ JsonObject Handle(string action, JsonArray p, string user)
             }
             return Answer(10000);
         case "GetEventReward":
+            KeepTotals(user, p[0].AsObject());
             EventState(user, p[0]["eID"].ToString())["reward"][p[0]["cID"].ToString()] = true;
             return Answer(10000);
         case "GetLastLotteryTime":
@@ -241,6 +262,7 @@ JsonObject Handle(string action, JsonArray p, string user)
         {
             // Only the free lottery (cost 0) of gold or diamonds records its time.
             long now = Now();
+            KeepTotals(user, p[0].AsObject());
             if ((int)p[2] == 0)
             {
                 if (!lottery.ContainsKey(user))
@@ -251,6 +273,7 @@ JsonObject Handle(string action, JsonArray p, string user)
         }
         case "GetSpreeAward":
         case "MultiRaceEnd":
+            KeepTotals(user, p[0].AsObject());
             return Answer(10000);
         case "PostCompetitionInfo":
         {

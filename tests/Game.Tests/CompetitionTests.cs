@@ -97,7 +97,7 @@ public class CompetitionTests
     }
 
     [Fact]
-    public void MultiRewardsParseByRankAndKindAndThePaidBoardSendsTotals()
+    public void MultiRewardsParseByRankAndKind()
     {
         var info = new MultiRewardInfo();
         info.SetRewardInfo(JObject.Parse("{\"7\":{" + string.Join(",", Enumerable.Range(0, 12).Select(k => "\"" + k + "\":" + (k + 1))) + "}}"));
@@ -106,23 +106,41 @@ public class CompetitionTests
         Assert.Equal(Enumerable.Range(0, 12).Select(k => (MultiRewardType)k), list.Select(r => r.type));
         Assert.Equal("g d p6 p1 p2 p3 p4 p5 w3 w2 w1 p7", string.Join(" ", list.Select(r => r.sign)));
         Assert.Equal(12, list[11].count);
+    }
 
+    [Fact]
+    public void MultiplayerOpensWithStarsAndItsRaceEndsOnThePaidRecordBoard()
+    {
         Play.EnterOffline();
         using var server = new ServerFixture();
-        MuiltyplayerController.instance.knockoutRewards = info;
-        GameData.selectedLevel = new LevelData { levelType = LevelType.MultiplayerKnockout, OverRank = 8 };
-        GameData.MuityplayerInfos[0].Rank = 8;
-        int nitro = GameData.propDatas[7].propCount, gold = GameData.goldCount;
+        var tipCount = Scene.FindPath("DialogRoot/FunctionTip/labNeedCount").GetComponent<UILabel>();
+        MuiltyplayerController.instance.StartMatch(LevelType.MultiplayerClassic);
+        Assert.Equal((DialogType.FunctionTip, "30"), (DialogRootController.instance.CurrentType(), tipCount.text));
+        DialogRootController.instance.CloseDialog();
+        NGUIEvents.Click(ShowCompetitionListButton.instance.gameObject);
+        Assert.Equal((DialogType.FunctionTip, "15", MenuType.MAIN), (DialogRootController.instance.CurrentType(), tipCount.text, MenuRootController.instance.currentType()));
+        DialogRootController.instance.CloseDialog();
 
-        MenuRootController.instance.ShowMenu(MenuType.MUITYPLAY_RECORD);
+        GameData.allStarCount = 30;
+        GameData.isAutoAttack = false;
+        MuityplayerInfo[] lastRace = GameData.MuityplayerInfos;
+        MuiltyplayerController.instance.StartMatch(LevelType.MultiplayerClassic);
+        Engine.Step();
+        Assert.NotSame(lastRace, GameData.MuityplayerInfos);
+        Assert.Equal(("多人经典", 1), (GameData.selectedLevel.levelName, GameStaticData.ais.Count(ai => ai.name == "AI3")));
+        GameStaticData.ais.ForEach(ai => ai.playerSkin.reach = 0);
+        PlayExeMessage.instance.StartSpeedMotor();
+        for (int i = 0; i < 6000 && MenuRootController.instance.currentType() != MenuType.MUITYPLAY_RECORD; i++)
+            Engine.Step();
         Assert.True(ServerFixture.Pump(() => Interface.webItem != null && Interface.webItem.A == "MultiRaceEnd" && Interface.webItem.Success));
 
-        var board = Scene.placed[typeof(UI.MuityplayRecordBoardController)];
-        Assert.Equal(12, board.GetComponentsInChildren<MultiplayRewardItem>().Length);
-        Assert.Equal(nitro + 12, CommonUtil.GetDataInt("Prop7Count", 0));
-        Assert.Equal(gold + 1 + 25, CommonUtil.GetDataInt("GoldCount", 0));
+        var board = (UI.MuityplayRecordBoardController)Scene.placed[typeof(UI.MuityplayRecordBoardController)];
+        Assert.Equal((2, 2), (GameData.MuityplayerInfos[0].Rank, GameData.selectedLevel.OverRank));
+        Assert.Equal(("Icon_Rank_2", "EXP + 35", "105"), (board.PlayerRank.spriteName, board.labExp.text, board.labCoinCount.text));
+        // rank 2 of the classic table: 200 gold and a start sprint; 80 for 2nd and 25 for no damage
+        Assert.Equal((500 + 200 + 105, 1), (CommonUtil.GetDataInt("GoldCount", 0), CommonUtil.GetDataInt("Prop1Count", 0)));
         JObject sent = (JObject)Interface.webItem.P[0];
-        Assert.Equal((gold + 26, 10, nitro + 12), ((int)sent["g"], (int)sent["e"], (int)sent["p7"]));
+        Assert.Equal((805, 1, 35), ((int)sent["g"], (int)sent["p1"], (int)sent["e"]));
         Assert.Empty(Engine.Exceptions);
     }
 }
