@@ -5,7 +5,7 @@ using UnityEngine;
 /// race is idle for the countdown; then it is started, the racers are let go and the play screen
 /// of the control mode shows. While it runs unpaused the level's time counts; when the player
 /// finishes (or is eliminated) the time and standing are the level's result and the race is over.
-/// Leaving the race lets it go idle.
+/// A pause holds a started race paused until the resume. Leaving the race lets it go idle.
 /// </summary>
 public class MyRaceManager : MonoBehaviour
 {
@@ -24,12 +24,16 @@ public class MyRaceManager : MonoBehaviour
         GameStaticData.ais.Clear();
         PlayExeMessage.doStartGame += OnStartGame;
         PlayExeMessage.doCloseAll += OnCloseAll;
+        PlayExeMessage.doPauseGame += OnPause;
+        PlayExeMessage.doResumeGame += OnResume;
     }
 
     void OnDestroy()
     {
         PlayExeMessage.doStartGame -= OnStartGame;
         PlayExeMessage.doCloseAll -= OnCloseAll;
+        PlayExeMessage.doPauseGame -= OnPause;
+        PlayExeMessage.doResumeGame -= OnResume;
     }
 
     void OnStartGame()
@@ -64,6 +68,22 @@ public class MyRaceManager : MonoBehaviour
             level.OverTime = level.CurrentTime;
             level.OverRank = player.rr.RacerStanding;
             PlayExeMessage.instance.OverGame();
+        }
+    }
+
+    void OnPause()
+    {
+        if (raceState == RaceState.Started && !isOver)
+        {
+            raceState = RaceState.Paused;
+        }
+    }
+
+    void OnResume()
+    {
+        if (raceState == RaceState.Paused)
+        {
+            raceState = RaceState.Started;
         }
     }
 

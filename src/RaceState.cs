@@ -1,5 +1,6 @@
 public enum RaceState
 {
     Idle,
-    Started
+    Started,
+    Paused
 }

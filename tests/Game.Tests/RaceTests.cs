@@ -164,6 +164,32 @@ public class RaceTests
     }
 
     [Fact]
+    public void PauseBesideARiderHoldsTheFightUntilTheResume()
+    {
+        Play.EnterOffline();
+        Season.SelectLevel(0, 0);
+        Season.StartLevel();
+        StepUntil(() => GameStaticData.myRaceManager.raceState == RaceState.Started);
+        Step(0.3f);
+        Input.SetKey(KeyCode.Escape, true);
+        Input.SetKey(KeyCode.Escape, false);
+        Engine.Step();
+        LevelData level = GameData.selectedLevel;
+        MotorInputAi ai = GameStaticData.ais[0];
+        int knocked = level.KnockedCount, damage = level.DamageCount;
+        float time = level.CurrentTime, aiZ = ai.transform.position.z, playerZ = GameStaticData.player.transform.position.z;
+        Assert.Equal(MenuType.PAUSE, MenuRootController.instance.currentType());
+        Step(3f);
+        Assert.Equal((knocked, damage, time, aiZ), (level.KnockedCount, level.DamageCount, level.CurrentTime, ai.transform.position.z));
+        Assert.True(ai.Brake && ai.Vertical == 0);
+        PlayExeMessage.instance.ResumeGame();
+        Step(1f);
+        Assert.Equal(RaceState.Started, GameStaticData.myRaceManager.raceState);
+        Assert.True(level.CurrentTime > time + 0.9f && ai.transform.position.z > aiZ && GameStaticData.player.transform.position.z > playerZ);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void BackToMenuGoesWhereTheLevelTypeSays()
     {
         var routes = new[]
