@@ -16,6 +16,7 @@ public static class Program
     public static int Main(string[] args)
     {
         Scene.Build();
+        Engine.Step();
         BlockingCollection<string> lines = new BlockingCollection<string>();
         new Thread(() =>
         {

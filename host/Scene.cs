@@ -211,7 +211,8 @@ public static class Scene
 
     /// <summary>
     /// scene/*.json: { "object path": { "Script": { "field": value, ... } } }, the values an
-    /// inspector would hold; a missing object or script is added.
+    /// inspector would hold ("active": false for an object the scene holds hidden); a missing
+    /// object or script is added.
     /// </summary>
     static void ApplyInspectorValues()
     {
@@ -227,6 +228,11 @@ public static class Scene
                 GameObject go = Path(obj.Name);
                 foreach (JProperty script in ((JObject)obj.Value).Properties())
                 {
+                    if (script.Name == "active")
+                    {
+                        go.SetActive((bool)script.Value);
+                        continue;
+                    }
                     Type type = Find(script.Name) ?? typeof(UILabel).Assembly.GetType(script.Name);
                     Component c = go.GetComponent(type);
                     if (c == null)

@@ -14,6 +14,7 @@ public class LogoController : MonoBehaviour
         GameData.Load();
         motorIndexPoints.Init();
         allMissionsController.Init();
+        allMissionsController.UpdateAllMissions();
         buyMotorButton.Init();
         AccountLoginController.instance.SetAllDisable();
         MenuRootController.instance.ShowMenu(MenuType.MAIN);

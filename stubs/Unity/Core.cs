@@ -604,7 +604,7 @@ namespace UnityEngine
                     Call(b, "Start", null);
                 }
             }
-            foreach (string message in new[] { "Update", "FixedUpdate" })
+            foreach (string message in new[] { "Update", "FixedUpdate", "OnGUI" })
             {
                 foreach (Behaviour b in LiveBehaviours())
                 {

@@ -32,6 +32,27 @@ public class MissionTests
     }
 
     [Fact]
+    public void RestartKeepsDoneMissionAndItsCount()
+    {
+        Play.EnterOffline();
+        GameData.selectedLevel = Level(new LevelTask(), new LevelTask());
+        GameData.selectedLevel.RollerCount = 3;
+        MenuRootController.instance.ShowMenu(MenuType.END);
+        Engine.Step();
+
+        Scene.Build();
+        Engine.Step();
+        Client.ClientLogin.instance.DoLoginFail();
+        MenuRootController.instance.ShowMenu(MenuType.MISSION);
+        Engine.Step();
+
+        Assert.Equal(MissionState.Done, GameData.missionDatas[4].state);
+        Assert.Equal(3, Scene.FindPath(Board + "/Grid/Item4/Mission").GetComponent<MissionData>().exeCount);
+        Assert.Equal(1, AllMissionsController.instance.DoneCount());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void ReceivedStaysAndDailyStatesAreStoredBySlot()
     {
         PlayerPrefs.DeleteAll();
