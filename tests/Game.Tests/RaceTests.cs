@@ -173,7 +173,8 @@ public class RaceTests
         Step(0.3f);
         Input.SetKey(KeyCode.Escape, true);
         Input.SetKey(KeyCode.Escape, false);
-        Engine.Step();
+        // a swing begun before the pause ends within attackTime
+        Step(0.6f);
         LevelData level = GameData.selectedLevel;
         MotorInputAi ai = GameStaticData.ais[0];
         int knocked = level.KnockedCount, damage = level.DamageCount;
