@@ -23,6 +23,7 @@ public class ConvertHelper
                     else
                     {
                         Debug.Log("Local data has not inits");
+                        continue;
                     }
                     item.UDic(property.Value as JObject);
                     targetDic[index] = item;

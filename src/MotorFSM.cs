@@ -615,15 +615,11 @@ public class MotorFSM
                 }
                 return;
             case MotorFSM.State.Hurt:
-                // In Hurt, leaving fires OnAttackLeave rather than OnHurtLeave, and the same holds
-                // for the CRASH and MANUAL_RESET branches below. Listeners on OnHurtLeave are
-                // never called from this method, so code that must run on leaving Hurt has to hook
-                // OnAttackLeave as things stand.
                 if (events == MotorFSM.Event.END_HURT)
                 {
-                    if (this.OnAttackLeave != null)
+                    if (this.OnHurtLeave != null)
                     {
-                        this.OnAttackLeave(obj);
+                        this.OnHurtLeave(obj);
                     }
                     this._lastState = this._currentState;
                     this._currentState = MotorFSM.State.Drive;
@@ -635,9 +631,9 @@ public class MotorFSM
                 }
                 if (events == MotorFSM.Event.CRASH)
                 {
-                    if (this.OnAttackLeave != null)
+                    if (this.OnHurtLeave != null)
                     {
-                        this.OnAttackLeave(obj);
+                        this.OnHurtLeave(obj);
                     }
                     this._lastState = this._currentState;
                     this._currentState = MotorFSM.State.Crash;
@@ -649,9 +645,9 @@ public class MotorFSM
                 }
                 if (events == MotorFSM.Event.MANUAL_RESET)
                 {
-                    if (this.OnAttackLeave != null)
+                    if (this.OnHurtLeave != null)
                     {
-                        this.OnAttackLeave(obj);
+                        this.OnHurtLeave(obj);
                     }
                     this._lastState = this._currentState;
                     this._currentState = MotorFSM.State.Stand;

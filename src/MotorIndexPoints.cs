@@ -83,14 +83,14 @@ public class MotorIndexPoints : MonoBehaviour {
         {
             if (i == showIndex)
             {
-                if (!SelectedPoints[i].activeInHierarchy)
+                if (!SelectedPoints[i].activeSelf)
                 {
                     SelectedPoints[i].SetActive(true);
                 }
             }
             else
             {
-                if (SelectedPoints[i].activeInHierarchy)
+                if (SelectedPoints[i].activeSelf)
                 {
                     SelectedPoints[i].SetActive(false);
                 }

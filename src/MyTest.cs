@@ -15,7 +15,7 @@ public class MyTest : MonoBehaviour
     [ContextMenu("test")]
     void Mytest()
     {
-        lDIc.Add(LotteryAwardType.Diamond, 1);
+        lDIc[LotteryAwardType.Diamond] = 1;
         Debug.Log(JsonConvert.SerializeObject(lDIc));
     }
 }

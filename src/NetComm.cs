@@ -50,6 +50,7 @@ public class NetComm : MonoBehaviour
             {
                 requestList.RemoveAt(index);
                 item.errMsg = "网络请求超时";
+                item.www.Dispose();
                 if (item.callback != null)
                 {
                     item.callback(item);

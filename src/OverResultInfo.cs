@@ -92,6 +92,7 @@ public class OverResultInfo : MonoBehaviour {
     void CalculateResult()
     {
         GetCoinCount = 0;
+        isNewRecord = false;
         RecordRank();
         RecordTask();
         // Knockout only stores a time when the player finished first; other level types not listed

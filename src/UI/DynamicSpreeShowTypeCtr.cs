@@ -17,7 +17,7 @@ namespace UI {
 
 			// Every other layout is hidden, so exactly one stays visible.
 			for(int i = 0; i < dialogs.Length; i++){
-				if(type != i){
+				if(type != i && dialogs[i] != null){
 					dialogs[i].SetActive(false);
 				}
 			}

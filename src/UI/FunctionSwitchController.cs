@@ -182,13 +182,16 @@ namespace UI
 
         public void UpdateCompetitionModeInfo(string info)
         {
-            // A value that does not parse sets the threshold to 0, which opens the mode at once.
-            int.TryParse(info, out competitionModeOpenedValues);
+            int tValue;
+            if (int.TryParse(info, out tValue))
+                competitionModeOpenedValues = tValue;
         }
 
         public void UpdateMultiplayerModeInfo(string info)
         {
-            int.TryParse(info, out multiplayerModeOpenedValues);
+            int tValue;
+            if (int.TryParse(info, out tValue))
+                multiplayerModeOpenedValues = tValue;
         }
 
         public void UpdateLotteryOpenInfo(string info)

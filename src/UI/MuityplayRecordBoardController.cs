@@ -211,6 +211,7 @@ namespace UI
         /// </summary>
         private void GetReward()
         {
+            RewardDataForServer.Clear();
             if (rewardList != null && rewardList.Count > 0)
             {
                 foreach (var item in rewardList)

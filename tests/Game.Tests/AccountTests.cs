@@ -54,6 +54,17 @@ public class AccountTests
         Assert.True(ServerFixture.Pump(() => Scene.FindPath("MenuRoot/MAIN").activeInHierarchy));
         Assert.Equal("rider@example.com", PlayerPrefs.GetString("Account"));
         Assert.False(login.gameObject.activeSelf);
+
+        // the reset form takes a password of any length, so one of 16 typed characters is hashed too
+        int? registered = null;
+        Interface.RegistAccount("long@example.com", StringEncryption.GetMd5_16("abcdefghijklmnop"), code => registered = code);
+        Assert.True(ServerFixture.Pump(() => registered == 10000));
+        account.DoLogout();
+        login.Account.value = "long@example.com";
+        login.Password.value = "abcdefghijklmnop";
+        login.Login();
+        Assert.True(ServerFixture.Pump(() => !account.isRequseting));
+        Assert.Equal("long@example.com", PlayerPrefs.GetString("Account"));
         Assert.Empty(Engine.Exceptions);
     }
 

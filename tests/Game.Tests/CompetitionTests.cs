@@ -141,6 +141,14 @@ public class CompetitionTests
         Assert.Equal((500 + 200 + 105, 1), (CommonUtil.GetDataInt("GoldCount", 0), CommonUtil.GetDataInt("Prop1Count", 0)));
         JObject sent = (JObject)Interface.webItem.P[0];
         Assert.Equal((805, 1, 35), ((int)sent["g"], (int)sent["p1"], (int)sent["e"]));
+
+        // the board shown again for rank 3 (100 gold only) sends no start sprint from the race before
+        WebItem first = Interface.webItem;
+        GameData.MuityplayerInfos[0].Rank = 3;
+        board.gameObject.SetActive(false);
+        board.gameObject.SetActive(true);
+        Assert.True(ServerFixture.Pump(() => Interface.webItem != first && Interface.webItem.Success));
+        Assert.Null(((JObject)Interface.webItem.P[0])["p1"]);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -58,6 +58,10 @@ public class DataLayerTests
         Assert.True(u.seasonDatas[0].levelDatas[1].isLock);
         Assert.True(u.seasonDatas[1].isLock);
         Assert.Equal(MissionState.Received, u.missionDatas[2].state);
+
+        // an index the game doesn't know is passed over, and the rest is still read
+        u.JObjToUser(JObject.Parse("{'propDatas': {'99': {'propCount': 3}, '3': {'propCount': 4}}}"));
+        Assert.Equal((false, 4), (u.propDatas.ContainsKey(99), u.propDatas[3].propCount));
         Assert.Equal(MissionState.Undone, u.missionDatas[3].state);
     }
 }

@@ -19,6 +19,9 @@ public class MotorFSMTests
         fsm.OnCrashEnter += o => log.Add("+Crash:" + fsm.lastState());
         fsm.OnCrashLeave += o => log.Add("-Crash");
         fsm.OnStandEnter += o => log.Add("+Stand");
+        fsm.OnHurtEnter += o => log.Add("+Hurt");
+        fsm.OnHurtLeave += o => log.Add("-Hurt");
+        fsm.OnAttackLeave += o => log.Add("-Attack");
 
         fsm.processEvent(MotorFSM.Event.START_DRIVE);
         fsm.processEvent(MotorFSM.Event.ARRIVE_HIGH_SPEED);
@@ -34,7 +37,11 @@ public class MotorFSMTests
         fsm.processEvent(MotorFSM.Event.AUTO_RESET);
         Assert.Equal(MotorFSM.State.Stand, fsm.currentState());
         Assert.Equal(MotorFSM.State.Crash, fsm.lastState());
-        Assert.Equal(new[] { "-Stand:Stand", "+Drive:Stand", "-Drive", "+High", "-High", "+Left", "-Left", "+Crash:TurnLeft", "-Crash", "+Stand" }, log);
+        fsm.processEvent(MotorFSM.Event.START_DRIVE);
+        fsm.processEvent(MotorFSM.Event.HURT);
+        fsm.processEvent(MotorFSM.Event.END_HURT);
+        Assert.Equal(new[] { "-Stand:Stand", "+Drive:Stand", "-Drive", "+High", "-High", "+Left", "-Left", "+Crash:TurnLeft", "-Crash", "+Stand",
+            "-Stand:Stand", "+Drive:Stand", "-Drive", "+Hurt", "-Hurt", "+Drive:Hurt" }, log);
     }
 }
 
