@@ -43,7 +43,7 @@ namespace UI
                 errorLabel.text = "正在登陆...";
                 AccountLoginController.instance.isRequseting = true;
                 tempAccout = Account.value.Replace(" ", string.Empty);
-                tempPassword = (Password.value.Length == 16 && Password.value.Equals(UserAllInfo.allInfo.password)) ? Password.value.Replace(" ", string.Empty) : StringEncryption.GetMd5_16(Password.value.Replace(" ", string.Empty));
+                tempPassword = Password.value.Equals(UserAllInfo.allInfo.password) ? Password.value.Replace(" ", string.Empty) : StringEncryption.GetMd5_16(Password.value.Replace(" ", string.Empty));
                 Interface.LoginAccount(tempAccout, tempPassword, delegate(int code)
                 {
                     switch (code)
