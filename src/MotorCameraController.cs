@@ -140,23 +140,23 @@ public class MotorCameraController : MonoBehaviour
 				vx *= Damping;
 				vy *= Damping;
 			}
-			Vector3 vector = base.transform.position - motor.transform.position;
-			vector.Normalize();
+			Vector3 offset = base.transform.position - motor.transform.position;
+			offset.Normalize();
 			// The offset is normalized, so its y is the sine of the camera's elevation; 5° gives
 			// about 0.087 and 60° about 0.866. Only motion past a limit is stopped, so the camera
 			// can always move back.
-			if (vy < 0f && vector.y < Mathf.Sin(limitAngleMin * (float)Math.PI / 180f))
+			if (vy < 0f && offset.y < Mathf.Sin(limitAngleMin * (float)Math.PI / 180f))
 			{
 				vy = 0f;
 			}
-			else if (vy > 0f && vector.y > Mathf.Sin(limitAngleMax * (float)Math.PI / 180f))
+			else if (vy > 0f && offset.y > Mathf.Sin(limitAngleMax * (float)Math.PI / 180f))
 			{
 				vy = 0f;
 			}
 			base.transform.RotateAround(motor.transform.position, motor.transform.up, vx * Time.deltaTime);
 			base.transform.RotateAround(motor.transform.position, base.transform.right, vy * Time.deltaTime);
-			Quaternion quaternion = Quaternion.LookRotation(motor.transform.position - base.transform.position);
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, 5f * Time.deltaTime);
+			Quaternion lookRotation = Quaternion.LookRotation(motor.transform.position - base.transform.position);
+			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, lookRotation, 5f * Time.deltaTime);
 		}
 	}
 

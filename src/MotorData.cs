@@ -44,11 +44,11 @@ public class MotorData : MonoBehaviour {
     {
         // Loads a prefab with the same name as this object and places its model at this object's
         // origin.
-        GameObject ball = Resources.Load<GameObject>(gameObject.name);
-        GameObject scooter = Instantiate(ball) as GameObject;
-        scooter.transform.parent = transform;
-        scooter.transform.localPosition = Vector3.zero;
-        scooter.transform.localRotation = Quaternion.identity;
+        GameObject prefab = Resources.Load<GameObject>(gameObject.name);
+        GameObject model = Instantiate(prefab) as GameObject;
+        model.transform.parent = transform;
+        model.transform.localPosition = Vector3.zero;
+        model.transform.localRotation = Quaternion.identity;
         Update();
     }
 

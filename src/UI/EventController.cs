@@ -214,11 +214,11 @@ namespace UI
                                     // example, days 10 and 7 with FinishCount 3 give 10 - 7 - 3 =
                                     // 0, so the login streak goes on.
                                     int fDay = Mathf.FloorToInt((lLoginTime - UIInfo.ConvertDateTimeLong(new System.DateTime(2015,1,1,0,0,0))) / 86400);
-                                    int hasLogin = Mathf.FloorToInt((ed.firstLoginTime - UIInfo.ConvertDateTimeLong(new System.DateTime(2015, 1, 1, 0, 0, 0))) / 86400);
+                                    int firstLoginDay = Mathf.FloorToInt((ed.firstLoginTime - UIInfo.ConvertDateTimeLong(new System.DateTime(2015, 1, 1, 0, 0, 0))) / 86400);
 
                                     // A first-login time of 0 means the streak has not started
                                     // yet. The first login counts as day one and sends "t".
-                                    if (ed.firstLoginTime == 0  ||  fDay - hasLogin - ec.FinishCount == 0)
+                                    if (ed.firstLoginTime == 0  ||  fDay - firstLoginDay - ec.FinishCount == 0)
                                     {
                                         ec.FinishCount++;
                                         if (!temp.ContainsKey(((int)type).ToString()) )
@@ -232,7 +232,7 @@ namespace UI
                                             temp.Add("t" , (int)lLoginTime);
                                         }
                                     }
-                                    else if (fDay - hasLogin - ec.FinishCount > 0)
+                                    else if (fDay - firstLoginDay - ec.FinishCount > 0)
                                     {
                                         // A missed day starts the streak again from this login.
                                         ec.FinishCount = 1;

@@ -77,8 +77,8 @@ namespace UI
         {
             if (AwardId < count)
             {
-                GameObject obj = NGUITools.AddChild(LotteryAward, Resources.Load("LotteryAwardData") as GameObject);
-                LotteryAwardDataController awardData = obj.GetComponent<LotteryAwardDataController>();
+                GameObject awardObject = NGUITools.AddChild(LotteryAward, Resources.Load("LotteryAwardData") as GameObject);
+                LotteryAwardDataController awardData = awardObject.GetComponent<LotteryAwardDataController>();
                 awardData.AwardId = AwardId;
                 if (awardData.GetAwardDetailById() >= 0)
                 {

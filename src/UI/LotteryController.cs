@@ -154,22 +154,22 @@ namespace UI
         private string getShowTime(double time)
         {
             DateTime dateTime = DateTime.Parse(DateTime.Now.ToString("1970-01-01 00:00:00")).AddSeconds(time);
-            string text = dateTime.Second.ToString();
-            string text2 = dateTime.Minute.ToString();
-            string text3 = ((dateTime.Day - 1) * 24 + dateTime.Hour).ToString();
-            if (text2.Length < 2)
+            string seconds = dateTime.Second.ToString();
+            string minutes = dateTime.Minute.ToString();
+            string hours = ((dateTime.Day - 1) * 24 + dateTime.Hour).ToString();
+            if (minutes.Length < 2)
             {
-                text2 = "0" + text2;
+                minutes = "0" + minutes;
             }
-            if (text.Length < 2)
+            if (seconds.Length < 2)
             {
-                text = "0" + text;
+                seconds = "0" + seconds;
             }
-            if (text3.Length < 2)
+            if (hours.Length < 2)
             {
-                text3 = "0" + text3;
+                hours = "0" + hours;
             }
-            return text3 + ":" + text2 + ":" + text + " 后免费";
+            return hours + ":" + minutes + ":" + seconds + " 后免费";
         }
 
         public void CalculatAward(CostInfo costInfo)
