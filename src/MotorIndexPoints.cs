@@ -32,8 +32,7 @@ public class MotorIndexPoints : MonoBehaviour {
     {
         // Shows one dot for each motorbike the selected competition allows, with the current
         // motorbike's dot lit.
-        int[] currentMotor = null;
-        currentMotor = CommonUtil.getMotorsByPermission(GameData.selectedComp.limits);
+        int[] currentMotor = CommonUtil.getMotorsByPermission(GameData.selectedComp.limits);
 
         for (int i = 0; i < SelectedPoints.Length; i++)
         {

@@ -414,7 +414,7 @@ public class MotorInput : MonoBehaviour
 
         CancelInvoke("ResetBlink");
         // Restores the layer that OnCrashEnter swapped to the temporary reset layer.
-        SetToLayer(originLayer + 0);
+        SetToLayer(originLayer);
         if (renderers == null)
         {
             return;

@@ -198,9 +198,7 @@ namespace UI
                 }
                 else
                 {
-                    int num = CalculatedAward[lotteryAwardData.awardType];
-                    num += lotteryAwardData.count;
-                    CalculatedAward[lotteryAwardData.awardType] = num;
+                    CalculatedAward[lotteryAwardData.awardType] += lotteryAwardData.count;
                 }
                 if (!CalculatedAward.ContainsKey(LotteryAwardType.Coin))
                 {

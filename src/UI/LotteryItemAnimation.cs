@@ -38,7 +38,7 @@ namespace UI
             {
                 return;
             }
-            endPosition = ((dataController.AwardId >= 5) ? new Vector3(-320f + (float)(160 * (dataController.AwardId - 5)), -90f, 0f) : new Vector3(-320f + (float)(160 * dataController.AwardId), 110f, 0f));
+            endPosition = ((dataController.AwardId >= 5) ? new Vector3(-320f + 160 * (dataController.AwardId - 5), -90f, 0f) : new Vector3(-320f + 160 * dataController.AwardId, 110f, 0f));
             MoveToPosition();
         }
 
