@@ -233,7 +233,6 @@ public class OverResultInfo : MonoBehaviour {
     bool isNewRecord;
     void RecordTime()
     {
-        isNewRecord = false;
         // 0 from storage means no record yet, so any finish time beats it.
         GameData.selectedLevel.recordTime = CommonUtil.GetDataFloat("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "RecordTime", 0);
         if (GameData.selectedLevel.recordTime == 0 || GameData.selectedLevel.recordTime > GameData.selectedLevel.OverTime)
