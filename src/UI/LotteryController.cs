@@ -410,7 +410,7 @@ namespace UI
                     AwardDataForServer.Add(result, count);
                     break;
                 case LotteryAwardType.Weapon_Cactus:
-                    result = "w1";
+                    result = "w3";
                     if (AwardDataForServer.ContainsKey(result))
                     {
                         AwardDataForServer[result] += count;
@@ -432,7 +432,7 @@ namespace UI
                     }
                     break;
                 case LotteryAwardType.Weapon_Bat:
-                    result = "w3";
+                    result = "w1";
                     if (AwardDataForServer.ContainsKey(result))
                     {
                         AwardDataForServer[result] += count;

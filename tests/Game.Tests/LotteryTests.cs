@@ -73,7 +73,7 @@ public class LotteryTests
         {
             { LotteryAwardType.Coin, 250 }, { LotteryAwardType.Diamond, 0 }, { LotteryAwardType.Shield, 4 }, { LotteryAwardType.Weapon_Bat, 3 },
         }, lottery.CalculatedAward);
-        Assert.Equal(new Dictionary<string, int> { { "g", 650 }, { "d", 20 }, { "p3", 4 }, { "w3", 3 } }, lottery.AwardDataForServer);
+        Assert.Equal(new Dictionary<string, int> { { "g", 650 }, { "d", 20 }, { "p3", 4 }, { "w1", 3 } }, lottery.AwardDataForServer);
         Assert.Equal(500, CommonUtil.GetDataInt("GoldCount", 0));
         Assert.Equal(500, UserAllInfo.allInfo.gold);
         Assert.True(Shown("DialogRoot/Timeout"));
